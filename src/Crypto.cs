@@ -1,0 +1,184 @@
+using System;
+using System.IO.Compression;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+
+public class Crypto
+{
+    /// <summary>
+    /// Matches a digit when the digit after it begins a run of one or more "000" groups followed by
+    /// a non-digit, so in "12000x" it matches the "1".
+    /// </summary>
+    static Regex regex = new Regex(@"(\d)(?=\d(000)+[^0-9]+)");
+    /// <summary>
+    /// Returns the raw deflate output as lowercase hex, two characters per byte, so the text grows
+    /// to twice the compressed size.
+    /// </summary>
+    public string Compress(string text)
+    {
+        MemoryStream memoryStream = new MemoryStream();
+        DeflateStream deflateStream = new DeflateStream(memoryStream, CompressionLevel.Optimal, true);
+        byte[] bytes = Encoding.UTF8.GetBytes(text);
+        deflateStream.Write(bytes, 0, bytes.Length);
+        // Closing the deflate stream writes the final block, and leaveOpen=true keeps memoryStream
+        // readable afterward.
+        deflateStream.Flush();
+        deflateStream.Close();
+        deflateStream.Dispose();
+        StringBuilder stringBuilder = new StringBuilder(7964);
+        // The stream is rewound so the loop below reads the compressed bytes from the start.
+        memoryStream.Position = 0L;
+        while (memoryStream.Position < memoryStream.Length)
+        {
+            stringBuilder.AppendFormat("{0:x2}", memoryStream.ReadByte());
+        }
+        return stringBuilder.ToString();
+    }
+    /// <summary>
+    /// The first two characters of the input are skipped, so Compress output cannot be passed back
+    /// in directly because its first byte would be lost.
+    /// </summary>
+    public string Decompress(string text)
+    {
+        MemoryStream memoryStream = new MemoryStream();
+        BinaryWriter binaryWriter = new BinaryWriter(memoryStream);
+        int startIndex = 2;
+        // A trailing odd character is ignored because each pass needs two hex digits.
+        while (startIndex + 1 < text.Length)
+        {
+            binaryWriter.Write(Convert.ToByte(text.Substring(startIndex, 2), 16));
+            startIndex += 2;
+        }
+        binaryWriter.Flush();
+        memoryStream.Position = 0L;
+        Stream stream = new DeflateStream(memoryStream, CompressionMode.Decompress);
+        StreamReader streamReader = new StreamReader(stream, Encoding.UTF8);
+        string result = streamReader.ReadToEnd();
+        streamReader.Dispose();
+        binaryWriter.Close();
+        return result;
+    }
+    /// <summary>
+    /// Encrypto and Decrypto return their input unchanged.
+    /// </summary>
+    public string Encrypto(string encrypt)
+    {
+        return encrypt;
+    }
+    public string Decrypto(string cipherText)
+    {
+        return cipherText;
+    }
+    /// <summary>
+    /// This deflates the UTF-8 text, Base64-encodes it, and then applies EncryptSchema, and Decrypt
+    /// undoes those steps in reverse order.
+    /// </summary>
+    public string Encrypt(string plainText)
+    {
+        byte[] bytes = Encoding.UTF8.GetBytes(plainText);
+        using var memStreamIn = new MemoryStream(bytes);
+        using var memStreamOut = new MemoryStream();
+        using var deflateStream = new DeflateStream(memStreamOut, CompressionLevel.Optimal, true);
+
+        memStreamIn.CopyTo(deflateStream);
+        deflateStream.Flush();
+        // The deflate stream has to be closed before ToArray, or the last compressed block is
+        // missing.
+        deflateStream.Close();
+
+        var compressedBytes = memStreamOut.ToArray();
+        var encryptResult = Convert.ToBase64String(compressedBytes);
+        encryptResult = this.EncryptSchema(encryptResult);
+
+        return encryptResult;
+    }
+    /// <summary>
+    /// Any failure returns the DecryptSchema output, or an empty string if DecryptSchema itself
+    /// threw, so a plain payload gets through reversed.
+    /// </summary>
+    public string Decrypt(string cipherText)
+    {
+        string tmp = string.Empty;
+        try
+        {
+            tmp = this.DecryptSchema(cipherText);
+            byte[] bytes = Convert.FromBase64String(tmp);
+            using var memStreamIn = new MemoryStream(bytes);
+            using var memStreamOut = new MemoryStream();
+            using var deflateStream = new DeflateStream(memStreamIn, CompressionMode.Decompress, false);
+            deflateStream.CopyTo(memStreamOut);
+
+            byte[] bytesReadable = memStreamOut.ToArray();
+            string result = Encoding.UTF8.GetString(bytesReadable);
+
+            return result;
+        }
+        catch
+        {
+            return tmp;
+        }
+    }
+    /// <summary>
+    /// Commas become underscores first, then a "z" is inserted before each regex match, for example
+    /// "1000a" becomes "z1000a".
+    /// </summary>
+    public static string RegularExpressionEncryption(string text)
+    {
+        text = text.Replace(",", "_");
+
+        return regex.Replace(text, math => "z" + math.Value);
+    }
+    /// <summary>
+    /// Underscores become commas, but regex matches are single digits and never contain "z", so the
+    /// inserted "z" stays.
+    /// </summary>
+    public static string RegularExpressionDecryption(string text)
+    {
+        text = text.Replace("_", ",");
+
+        return regex.Replace(text, math => math.Value.Replace("z", ""));
+    }
+    /// <summary>
+    /// This is the inverse of EncryptSchema, so it maps digits back to letters and only then
+    /// reverses the string.
+    /// </summary>
+    public string DecryptSchema(string textToDecrypt)
+    {
+        string s = textToDecrypt.Replace("1", "W").Replace("2", "d"); ;
+        s = s.Replace("3", "G").Replace("4", "u");
+        char[] charArray = s.ToCharArray();
+
+        Array.Reverse(charArray);
+
+        return new string(charArray);
+    }
+    /// <summary>
+    /// Any literal digits 1 to 4 already in the Base64 text are turned into letters by
+    /// DecryptSchema, so the round trip changes them.
+    /// </summary>
+    public string EncryptSchema(string textToEncrypt)
+    {
+        char[] charArray = textToEncrypt.ToCharArray();
+
+        Array.Reverse(charArray);
+
+        string s = new string(charArray);
+
+        s = s.Replace("W", "1").Replace("d", "2");
+        s = s.Replace("G", "3").Replace("u", "4");
+
+        return s;
+    }
+    public string SHA256Hash(string data)
+    {
+        byte[] bytes;
+        using (SHA256 sha256 = SHA256.Create())
+        {
+            bytes = sha256.ComputeHash(Encoding.UTF8.GetBytes(data));
+        }
+            
+        // The result is uppercase hex with dashes between bytes, for example "AB-01-…".
+        return BitConverter.ToString(bytes);
+    }
+}

@@ -1,0 +1,95 @@
+using MySql.Data.MySqlClient;
+using Server.System;
+
+namespace Server.Git
+{
+    public class ExcelSQL
+    {
+        /// <summary>
+        /// Every sheet is upserted into the table that has the sheet's name, using its first column
+        /// as the key.
+        /// </summary>
+        public void DataUpdate()
+        {
+            ExcelManager excelManager = new ExcelManager();
+            if (excelManager.ExcelLoad($"{STATICS.EXCEL_SQL_URL}"))
+            {
+                excelManager.Play();
+                List<sheet> s = excelManager.sheets;
+
+                int ROW = 0;
+                int indexOf = 0;
+
+                var stats = $"{STATICS.SQL_URL};";
+
+                using (var connection = new MySqlConnection(stats))
+                {
+                    connection.Open();
+
+                    for (indexOf = 0; indexOf < s.Count; indexOf++)
+                    {
+                        // Column 0 is the key, so only the remaining columns are written.
+                        var names = s[indexOf].variable.GetRange(1, s[indexOf].variable.Count - 1);
+                        var n = string.Empty;
+                        foreach  (var name in names) 
+                        {
+                            n += name + ", ";
+                        }
+                        n = n.Substring(0, n.Length - 2);
+                        for (ROW = 0; ROW < s[indexOf].dicViewer.Count; ROW++)
+                        {
+                            // The values come from the row dictionary's order, and null cells were
+                            // skipped when the dictionary was built, so they can misalign with the
+                            // column names.
+                            var values = s[indexOf].dicViewer[ROW].Values.ToList().GetRange(1, s[indexOf].dicViewer[ROW].Count - 1);
+
+                            var v = string.Empty;
+                            for (int i = 0; i < values.Count; i++)
+                            {
+                                v += $"@v{i}, ";
+                            }
+                            v = v.Substring(0, v.Length - 2);
+                            MySqlCommand comm;
+                            string query;
+
+                            query = $"UPDATE {s[indexOf].name} SET ";
+
+                            for (int i = 0; i < names.Count; i++)
+                            {
+                                query += $"{names[i]}=@v{i}, ";
+                            }
+                            query = query.Substring(0, query.Length - 2) + " WHERE ";
+
+                            query += $"{s[indexOf].variable[0]}=@key;";
+
+                            comm = new MySqlCommand(query, connection);
+                            for (int i = 0; i < values.Count; i++)
+                            {
+                                string value = values[i].ToString();
+                                // Empty strings are stored as NULL.
+                                comm.Parameters.AddWithValue($"@v{i}", string.IsNullOrEmpty(value) ? DBNull.Value : (object)value);
+                            }
+                            comm.Parameters.AddWithValue("@key", s[indexOf].dicViewer[ROW][s[indexOf].variable[0]]);
+
+                            // If no row matched the key, it is inserted instead, but without the
+                            // key column.
+                            if (comm.ExecuteNonQuery() == 0)
+                            {
+                                query = $"INSERT INTO {s[indexOf].name} ({n}) VALUES ({v});";
+
+                                comm = new MySqlCommand(query, connection);
+                                for (int i = 0; i < values.Count; i++)
+                                {
+                                    string value = values[i].ToString();
+                                    comm.Parameters.AddWithValue($"@v{i}", string.IsNullOrEmpty(value) ? DBNull.Value : (object)value);
+                                }
+                                comm.ExecuteNonQuery();
+                            }
+                            comm.Dispose();
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

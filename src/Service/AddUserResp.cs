@@ -1,0 +1,9 @@
+using Server.System;
+
+namespace Server.Service
+{
+    public class AddUserResp : Resp
+    {
+        public AddUserResp() {}
+    }
+}

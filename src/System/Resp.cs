@@ -1,0 +1,20 @@
+using System.Text.Json;
+
+namespace Server.System
+{
+    public abstract class Resp
+    {
+        public int status = 200;
+        /// <summary>
+        /// Serializing by the runtime type includes the subclass fields in the output.
+        /// </summary>
+        public virtual string ToJson()
+        {
+            JsonSerializerOptions options = new JsonSerializerOptions
+            {
+                WriteIndented = true
+            };
+            return JsonSerializer.Serialize(this, this.GetType(), options);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Server.System
+{
+    public class RuntimeException : Exception
+    {
+        public Error status;
+    }
+}
