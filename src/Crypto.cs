@@ -94,15 +94,13 @@ public class Crypto
         return encryptResult;
     }
     /// <summary>
-    /// Any failure returns the DecryptSchema output, or an empty string if DecryptSchema itself
-    /// threw, so a plain payload gets through reversed.
+    /// Any failure returns an empty string, so a plain payload is left to the caller.
     /// </summary>
     public string Decrypt(string cipherText)
     {
-        string tmp = string.Empty;
         try
         {
-            tmp = this.DecryptSchema(cipherText);
+            string tmp = this.DecryptSchema(cipherText);
             byte[] bytes = Convert.FromBase64String(tmp);
             using var memStreamIn = new MemoryStream(bytes);
             using var memStreamOut = new MemoryStream();
@@ -116,7 +114,7 @@ public class Crypto
         }
         catch
         {
-            return tmp;
+            return string.Empty;
         }
     }
     /// <summary>

@@ -5,6 +5,8 @@ namespace Server.Service
 {
     public partial class Downlode : AbstractService
     {
+        string _requst;
+
         public override string Process()
         {
             var req = AJson.FromJson<DownlodeReq>((string)_requst);

@@ -7,6 +7,7 @@ namespace Server.System
     {
         public static string cryptoData;
         public static string version;
+        public static Dictionary<Protocol, AbstractService> services = new Dictionary<Protocol, AbstractService>();
 
         /// <summary>
         /// Dictionary.Add throws if two services return the same Protocol value.

@@ -12,7 +12,8 @@ namespace Server.System
         {
             JsonSerializerOptions options = new JsonSerializerOptions
             {
-                WriteIndented = true
+                WriteIndented = true,
+                IncludeFields = true
             };
             return JsonSerializer.Serialize(this, this.GetType(), options);
         }

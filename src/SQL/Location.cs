@@ -1,0 +1,7 @@
+namespace Server.SQL
+{
+    public enum Location
+    {
+        MainGame
+    }
+}

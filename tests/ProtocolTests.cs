@@ -1,0 +1,40 @@
+using System.Text.Json;
+using Xunit;
+
+[Collection("Server")]
+public class ProtocolTests
+{
+    const string Ok = "{\n  \"status\": 200\n}";
+    readonly ServerFixture server;
+
+    public ProtocolTests(ServerFixture server)
+    {
+        this.server = server;
+    }
+
+    [Fact]
+    public void TestAnswersStatus200()
+    {
+        Assert.Equal(Ok, server.Post("{\"cmd\":\"Test\",\"enc\":\"S\"}"));
+    }
+
+    [Fact]
+    public void ReplyIsEncodedAsTheRequestSays()
+    {
+        Assert.Equal(Ok, server.Post("{\"cmd\":\"Test\",\"enc\":\"X\"}"));
+        Assert.Equal(new Crypto().Encrypt(Ok), server.Post("{\"cmd\":\"Test\",\"enc\":\"T\"}"));
+    }
+
+    [Theory]
+    [InlineData("{\"cmd\":\"Nope\",\"enc\":\"S\"}", 404, "Protocol is Not found.")]
+    [InlineData("not json", -1, null)]
+    [InlineData("{\"cmd\":\"Test\"}", -1, "The given key was not present in the dictionary.")]
+    public void BadRequestAnswersAnError(string body, int status, string message)
+    {
+        var root = JsonDocument.Parse(server.Post(body)).RootElement;
+        Assert.Equal(status, root.GetProperty("status").GetInt32());
+        Assert.False(string.IsNullOrEmpty(root.GetProperty("message").GetString()));
+        if (message != null)
+            Assert.Equal(message, root.GetProperty("message").GetString());
+    }
+}
