@@ -1,11 +1,15 @@
+using Server.SQL;
 using Server.System;
 
 namespace Server.Service
 {
     public class AddUser : AbstractService
     {
+        AddUserReq _requst;
+
         public override string Process()
         {
+            new UserSQL().userInsert(new User { NickName = _requst.NickName, count = _requst.count });
             var resp = new AddUserResp();
 
             return resp.ToJson();
@@ -18,8 +22,8 @@ namespace Server.Service
 
         public override Req Requst(string json)
         {
-            // The parsed request is returned but not kept.
-            return AJson.FromJson<AddUserReq>(json);
+            // The parsed request is kept for Process.
+            return _requst = AJson.FromJson<AddUserReq>(json);
         }
     }
 }
