@@ -1,4 +1,6 @@
 using Microsoft.AspNetCore.Mvc.Testing;
+using MySql.Data.MySqlClient;
+using Server.System;
 using Xunit;
 
 /// <summary>
@@ -18,6 +20,27 @@ public class ServerFixture : IDisposable
     {
         var response = client.PostAsync(path, new StringContent(body)).Result;
         return response.Content.ReadAsStringAsync().Result;
+    }
+
+    public void Execute(string sql)
+    {
+        using var connection = new MySqlConnection(STATICS.SQL_URL);
+        connection.Open();
+        new MySqlCommand(sql, connection).ExecuteNonQuery();
+    }
+
+    /// <summary>
+    /// Each row as its values joined by "|", a NULL as "null".
+    /// </summary>
+    public List<string> Query(string sql)
+    {
+        using var connection = new MySqlConnection(STATICS.SQL_URL);
+        connection.Open();
+        using var reader = new MySqlCommand(sql, connection).ExecuteReader();
+        var rows = new List<string>();
+        while (reader.Read())
+            rows.Add(string.Join("|", Enumerable.Range(0, reader.FieldCount).Select(i => reader.IsDBNull(i) ? "null" : reader.GetValue(i).ToString())));
+        return rows;
     }
 
     public void Dispose()
