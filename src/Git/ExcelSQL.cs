@@ -38,10 +38,9 @@ namespace Server.Git
                         n = n.Substring(0, n.Length - 2);
                         for (ROW = 0; ROW < s[indexOf].dicViewer.Count; ROW++)
                         {
-                            // The values come from the row dictionary's order, and null cells were
-                            // skipped when the dictionary was built, so they can misalign with the
-                            // column names.
-                            var values = s[indexOf].dicViewer[ROW].Values.ToList().GetRange(1, s[indexOf].dicViewer[ROW].Count - 1);
+                            // The values are taken by column name, so a null cell, which the row
+                            // dictionary leaves out, is null in its own column.
+                            var values = names.Select(name => (object)s[indexOf].dicViewer[ROW].GetValueOrDefault(name)).ToList();
 
                             var v = string.Empty;
                             for (int i = 0; i < values.Count; i++)
@@ -65,9 +64,9 @@ namespace Server.Git
                             comm = new MySqlCommand(query, connection);
                             for (int i = 0; i < values.Count; i++)
                             {
-                                string value = values[i].ToString();
+                                object value = values[i];
                                 // Empty strings are stored as NULL.
-                                comm.Parameters.AddWithValue($"@v{i}", string.IsNullOrEmpty(value) ? DBNull.Value : (object)value);
+                                comm.Parameters.AddWithValue($"@v{i}", string.IsNullOrEmpty(value?.ToString()) ? DBNull.Value : value);
                             }
                             comm.Parameters.AddWithValue("@key", s[indexOf].dicViewer[ROW][s[indexOf].variable[0]]);
 
@@ -80,8 +79,8 @@ namespace Server.Git
                                 comm = new MySqlCommand(query, connection);
                                 for (int i = 0; i < values.Count; i++)
                                 {
-                                    string value = values[i].ToString();
-                                    comm.Parameters.AddWithValue($"@v{i}", string.IsNullOrEmpty(value) ? DBNull.Value : (object)value);
+                                    object value = values[i];
+                                    comm.Parameters.AddWithValue($"@v{i}", string.IsNullOrEmpty(value?.ToString()) ? DBNull.Value : value);
                                 }
                                 comm.ExecuteNonQuery();
                             }

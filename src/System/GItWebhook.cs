@@ -1,9 +1,11 @@
+using Server.Git;
+
 namespace Server.System
 {
     public class GItWebhook
     {
         /// <summary>
-        /// This flag is never reset, so only the first call ever starts a thread.
+        /// This flag is set while an update runs, so a call during it starts no second thread.
         /// </summary>
         public static bool isUpdate = false;
         public static Thread thread;
@@ -15,6 +17,8 @@ namespace Server.System
                 isUpdate = true;
                 thread = new Thread(()=> 
                 {
+                    new XlsxToJson().Init();
+                    isUpdate = false;
                 });
                 thread.Start();
             }
