@@ -8,11 +8,18 @@ using Xunit;
 /// </summary>
 public class ServerFixture : IDisposable
 {
-    readonly WebApplicationFactory<Program> factory = new WebApplicationFactory<Program>();
+    readonly WebApplicationFactory<Program> factory;
     readonly HttpClient client;
+    /// <summary>
+    /// remoteUrl, the data repository's folder; the workbook is EXCEL_SQL_URL, Data.xlsx in it.
+    /// </summary>
+    public readonly string DataFolder = Directory.CreateTempSubdirectory().FullName;
 
     public ServerFixture()
     {
+        Environment.SetEnvironmentVariable("remoteUrl", DataFolder);
+        Environment.SetEnvironmentVariable("EXCEL_SQL_URL", Path.Combine(DataFolder, "Data.xlsx"));
+        factory = new WebApplicationFactory<Program>();
         client = factory.CreateClient();
     }
 
@@ -47,6 +54,7 @@ public class ServerFixture : IDisposable
     {
         client.Dispose();
         factory.Dispose();
+        Directory.Delete(DataFolder, true);
     }
 }
 
