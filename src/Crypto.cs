@@ -12,6 +12,10 @@ public class Crypto
     /// </summary>
     static Regex regex = new Regex(@"(\d)(?=\d(000)+[^0-9]+)");
     /// <summary>
+    /// The same match as regex, with the "z" that RegularExpressionEncryption put before it.
+    /// </summary>
+    static Regex decryptionRegex = new Regex(@"z(\d)(?=\d(000)+[^0-9]+)");
+    /// <summary>
     /// Returns the raw deflate output as lowercase hex, two characters per byte, so the text grows
     /// to twice the compressed size.
     /// </summary>
@@ -128,14 +132,14 @@ public class Crypto
         return regex.Replace(text, math => "z" + math.Value);
     }
     /// <summary>
-    /// Underscores become commas, but regex matches are single digits and never contain "z", so the
-    /// inserted "z" stays.
+    /// Underscores become commas, then the "z" before each match is taken out, for example
+    /// "z12000_" becomes "12000,".
     /// </summary>
     public static string RegularExpressionDecryption(string text)
     {
         text = text.Replace("_", ",");
 
-        return regex.Replace(text, math => math.Value.Replace("z", ""));
+        return decryptionRegex.Replace(text, math => math.Value.Replace("z", ""));
     }
     /// <summary>
     /// This is the inverse of EncryptSchema, so it maps digits back to letters and only then
