@@ -4,7 +4,6 @@ using Xunit;
 [Collection("Server")]
 public class ProtocolTests
 {
-    const string Ok = "{\n  \"status\": 200\n}";
     readonly ServerFixture server;
 
     public ProtocolTests(ServerFixture server)
@@ -15,14 +14,14 @@ public class ProtocolTests
     [Fact]
     public void TestAnswersStatus200()
     {
-        Assert.Equal(Ok, server.Post("{\"cmd\":\"Test\",\"enc\":\"S\"}"));
+        Assert.Equal(ServerFixture.Ok, server.Post("{\"cmd\":\"Test\",\"enc\":\"S\"}"));
     }
 
     [Fact]
     public void ReplyIsEncodedAsTheRequestSays()
     {
-        Assert.Equal(Ok, server.Post("{\"cmd\":\"Test\",\"enc\":\"X\"}"));
-        Assert.Equal(new Crypto().Encrypt(Ok), server.Post("{\"cmd\":\"Test\",\"enc\":\"T\"}"));
+        Assert.Equal(ServerFixture.Ok, server.Post("{\"cmd\":\"Test\",\"enc\":\"X\"}"));
+        Assert.Equal(new Crypto().Encrypt(ServerFixture.Ok), server.Post("{\"cmd\":\"Test\",\"enc\":\"T\"}"));
     }
 
     [Theory]

@@ -8,6 +8,7 @@ using Xunit;
 /// </summary>
 public class ServerFixture : IDisposable
 {
+    public const string Ok = "{\n  \"status\": 200\n}";
     readonly WebApplicationFactory<Program> factory;
     readonly HttpClient client;
     /// <summary>

@@ -4,7 +4,6 @@ using Xunit;
 [Collection("Server")]
 public class ServiceTests
 {
-    const string Ok = "{\n  \"status\": 200\n}";
     readonly ServerFixture server;
 
     public ServiceTests(ServerFixture server)
@@ -17,8 +16,8 @@ public class ServiceTests
     {
         var last = server.Query("SELECT COALESCE(MAX(Id), 0) FROM UserSQL")[0];
 
-        Assert.Equal(Ok, server.Post("{\"cmd\":\"AddUser\",\"enc\":\"S\",\"NickName\":\"O'Neil\",\"count\":\"1\"}"));
-        Assert.Equal(Ok, server.Post("{\"cmd\":\"AddUser\",\"enc\":\"S\",\"count\":\"2\"}"));
+        Assert.Equal(ServerFixture.Ok, server.Post("{\"cmd\":\"AddUser\",\"enc\":\"S\",\"NickName\":\"O'Neil\",\"count\":\"1\"}"));
+        Assert.Equal(ServerFixture.Ok, server.Post("{\"cmd\":\"AddUser\",\"enc\":\"S\",\"count\":\"2\"}"));
 
         Assert.Equal(new[] { "O'Neil|1", "|2" }, server.Query($"SELECT NickName, count FROM UserSQL WHERE Id > {last} ORDER BY Id"));
     }
