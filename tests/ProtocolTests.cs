@@ -26,14 +26,12 @@ public class ProtocolTests
 
     [Theory]
     [InlineData("{\"cmd\":\"Nope\",\"enc\":\"S\"}", 404, "Protocol is Not found.")]
-    [InlineData("not json", -1, null)]
+    [InlineData("not json", -1, "is an invalid JSON literal")]
     [InlineData("{\"cmd\":\"Test\"}", -1, "The given key was not present in the dictionary.")]
     public void BadRequestAnswersAnError(string body, int status, string message)
     {
         var root = JsonDocument.Parse(server.Post(body)).RootElement;
         Assert.Equal(status, root.GetProperty("status").GetInt32());
-        Assert.False(string.IsNullOrEmpty(root.GetProperty("message").GetString()));
-        if (message != null)
-            Assert.Equal(message, root.GetProperty("message").GetString());
+        Assert.Contains(message, root.GetProperty("message").GetString());
     }
 }

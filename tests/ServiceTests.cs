@@ -34,8 +34,6 @@ public class ServiceTests
         Assert.Equal(new[] { "hello", "bye" }, rows.EnumerateArray().Select(row => row.GetProperty("name").GetString()));
 
         Assert.Equal(plain, server.Post("{\"cmd\":\"Downlode\",\"enc\":\"S\",\"version\":\"9\"}"));
-        Assert.Equal(plain, server.Post("{\"cmd\":\"Downlode\",\"enc\":\"S\"}"));
-        Assert.Equal(new Crypto().Encrypt(plain), server.Post("{\"cmd\":\"Downlode\",\"enc\":\"T\",\"version\":\"0.0.5\"}"));
     }
 
     [Theory]

@@ -16,20 +16,17 @@ public class WebhookTests
     /// Writes the workbook at EXCEL_SQL_URL, one sheet a table: row 1 column names, row 2 type codes,
     /// data from row 5.
     /// </summary>
-    void Workbook(params (string name, string[] columns, string[] types, object[][] rows)[] sheets)
+    void Workbook(string sheet, string[] columns, string[] types, params object[][] rows)
     {
         ExcelPackage.LicenseContext = LicenseContext.NonCommercial;
         using var package = new ExcelPackage();
-        foreach (var sheet in sheets)
+        var cells = package.Workbook.Worksheets.Add(sheet).Cells;
+        for (int j = 0; j < columns.Length; j++)
         {
-            var cells = package.Workbook.Worksheets.Add(sheet.name).Cells;
-            for (int j = 0; j < sheet.columns.Length; j++)
-            {
-                cells[1, j + 1].Value = sheet.columns[j];
-                cells[2, j + 1].Value = sheet.types[j];
-                for (int k = 0; k < sheet.rows.Length; k++)
-                    cells[k + 5, j + 1].Value = sheet.rows[k][j];
-            }
+            cells[1, j + 1].Value = columns[j];
+            cells[2, j + 1].Value = types[j];
+            for (int k = 0; k < rows.Length; k++)
+                cells[k + 5, j + 1].Value = rows[k][j];
         }
         package.SaveAs(new FileInfo(STATICS.EXCEL_SQL_URL));
     }
@@ -46,11 +43,9 @@ public class WebhookTests
         var ran = Path.Combine(server.DataFolder, "ran.txt");
         File.WriteAllText(Path.Combine(server.DataFolder, "index.js"), "require('fs').writeFileSync('ran.txt', 'ran');");
         server.Execute("TRUNCATE TABLE LOCALIZATION; INSERT INTO LOCALIZATION (id, location, name, text) VALUES (1, 'MainGame', 'old', 'Old');");
-        Workbook(("LOCALIZATION", new[] { "id", "location", "name", "text" }, new[] { "2", "1", "1", "1" }, new[]
-        {
+        Workbook("LOCALIZATION", new[] { "id", "location", "name", "text" }, new[] { "2", "1", "1", "1" },
             new object[] { 1, "MainGame", "hello", "Hello" },
-            new object[] { 7, "MainGame", "bye", "Bye" },
-        }));
+            new object[] { 7, "MainGame", "bye", "Bye" });
 
         Webhook();
 
@@ -68,10 +63,8 @@ public class WebhookTests
     {
         var since = new DateTime(2026, 1, 2, 3, 4, 5);
         server.Execute("DROP TABLE IF EXISTS Item; CREATE TABLE Item (id INT AUTO_INCREMENT PRIMARY KEY, count INT, sold BOOLEAN, since DATETIME);");
-        Workbook(("Item", new[] { "id", "count", "sold", "since" }, new[] { "2", "2", "4", "5" }, new[]
-        {
-            new object[] { 1, null, true, since },
-        }));
+        Workbook("Item", new[] { "id", "count", "sold", "since" }, new[] { "2", "2", "4", "5" },
+            new object[] { 1, null, true, since });
 
         Webhook();
 
