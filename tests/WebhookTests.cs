@@ -50,12 +50,14 @@ public class WebhookTests
         Webhook();
 
         Assert.True(File.Exists(ran));
-        Assert.Equal(new[] { "1|MainGame|hello|Hello", "2|MainGame|bye|Bye" }, server.Query("SELECT * FROM LOCALIZATION ORDER BY id"));
+        var rows = new[] { "1|MainGame|hello|Hello", "7|MainGame|bye|Bye" };
+        Assert.Equal(rows, server.Query("SELECT * FROM LOCALIZATION ORDER BY id"));
         Assert.Contains("bye", server.Post("{\"cmd\":\"Downlode\",\"enc\":\"S\",\"version\":\"0.0.5\"}"));
 
         File.Delete(ran);
         Webhook();
         Assert.True(File.Exists(ran));
+        Assert.Equal(rows, server.Query("SELECT * FROM LOCALIZATION ORDER BY id"));
     }
 
     [Fact]

@@ -70,13 +70,13 @@ namespace Server.Git
                             }
                             comm.Parameters.AddWithValue("@key", s[indexOf].dicViewer[ROW][s[indexOf].variable[0]]);
 
-                            // If no row matched the key, it is inserted instead, but without the
-                            // key column.
+                            // If no row matched the key, it is inserted instead, with its key.
                             if (comm.ExecuteNonQuery() == 0)
                             {
-                                query = $"INSERT INTO {s[indexOf].name} ({n}) VALUES ({v});";
+                                query = $"INSERT INTO {s[indexOf].name} ({s[indexOf].variable[0]}, {n}) VALUES (@key, {v});";
 
                                 comm = new MySqlCommand(query, connection);
+                                comm.Parameters.AddWithValue("@key", s[indexOf].dicViewer[ROW][s[indexOf].variable[0]]);
                                 for (int i = 0; i < values.Count; i++)
                                 {
                                     object value = values[i];
