@@ -142,23 +142,18 @@ public class Crypto
         return decryptionRegex.Replace(text, math => math.Value.Replace("z", ""));
     }
     /// <summary>
-    /// This is the inverse of EncryptSchema, so it maps digits back to letters and only then
+    /// This is the inverse of EncryptSchema, so it swaps the digits and letters back and only then
     /// reverses the string.
     /// </summary>
     public string DecryptSchema(string textToDecrypt)
     {
-        string s = textToDecrypt.Replace("1", "W").Replace("2", "d"); ;
-        s = s.Replace("3", "G").Replace("4", "u");
+        string s = new string(textToDecrypt.Select(Swap).ToArray());
         char[] charArray = s.ToCharArray();
 
         Array.Reverse(charArray);
 
         return new string(charArray);
     }
-    /// <summary>
-    /// Any literal digits 1 to 4 already in the Base64 text are turned into letters by
-    /// DecryptSchema, so the round trip changes them.
-    /// </summary>
     public string EncryptSchema(string textToEncrypt)
     {
         char[] charArray = textToEncrypt.ToCharArray();
@@ -167,10 +162,18 @@ public class Crypto
 
         string s = new string(charArray);
 
-        s = s.Replace("W", "1").Replace("d", "2");
-        s = s.Replace("G", "3").Replace("u", "4");
+        s = new string(s.Select(Swap).ToArray());
 
         return s;
+    }
+    /// <summary>
+    /// W, d, G and u trade places with 1, 2, 3 and 4, so a digit already in the Base64 text comes
+    /// back as itself.
+    /// </summary>
+    static char Swap(char c)
+    {
+        int i = "WdGu1234".IndexOf(c);
+        return i < 0 ? c : "1234WdGu"[i];
     }
     public string SHA256Hash(string data)
     {

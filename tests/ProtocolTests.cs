@@ -21,7 +21,9 @@ public class ProtocolTests
     public void ReplyIsEncodedAsTheRequestSays()
     {
         Assert.Equal(ServerFixture.Ok, server.Post("{\"cmd\":\"Test\",\"enc\":\"X\"}"));
-        Assert.Equal(new Crypto().Encrypt(ServerFixture.Ok), server.Post("{\"cmd\":\"Test\",\"enc\":\"T\"}"));
+        var reply = server.Post("{\"cmd\":\"Test\",\"enc\":\"T\"}");
+        Assert.Equal(new Crypto().Encrypt(ServerFixture.Ok), reply);
+        Assert.Equal(ServerFixture.Ok, new Crypto().Decrypt(reply));
     }
 
     [Theory]
