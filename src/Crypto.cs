@@ -12,9 +12,10 @@ public class Crypto
     /// </summary>
     static Regex regex = new Regex(@"(\d)(?=\d(000)+[^0-9]+)");
     /// <summary>
-    /// The same match as regex, with the "z" that RegularExpressionEncryption put before it.
+    /// The same match as regex, with the "z" that RegularExpressionEncryption put before it, and in
+    /// every group of three zeros but the last the "z" that it put before each later match.
     /// </summary>
-    static Regex decryptionRegex = new Regex(@"z(\d)(?=\d(000)+[^0-9]+)");
+    static Regex decryptionRegex = new Regex(@"z(\d)(?=\d(0z00)*000[^0-9]+)");
     /// <summary>
     /// Returns the raw deflate output as lowercase hex, two characters per byte, so the text grows
     /// to twice the compressed size.

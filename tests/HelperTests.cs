@@ -33,6 +33,7 @@ public class HelperTests
 
         Assert.Equal("z12000_", encrypted);
         Assert.Equal("12000,", Crypto.RegularExpressionDecryption(encrypted));
+        Assert.Equal("12000000,", Crypto.RegularExpressionDecryption(Crypto.RegularExpressionEncryption("12000000,")));
     }
 
     [Fact]
