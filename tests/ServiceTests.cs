@@ -1,3 +1,4 @@
+using Server.System;
 using System.Text.Json;
 using Xunit;
 
@@ -34,6 +35,18 @@ public class ServiceTests
         Assert.Equal(new[] { "hello", "bye" }, rows.EnumerateArray().Select(row => row.GetProperty("name").GetString()));
 
         Assert.Equal(plain, server.Post("{\"cmd\":\"Downlode\",\"enc\":\"S\",\"version\":\"9\"}"));
+    }
+
+    [Fact]
+    public void DownlodeAnswersTheRequestOfItsOwnThread()
+    {
+        var service = ProtocolProcessor.services[Protocol.Downlode];
+        service.Requst("{\"version\":\"0.0.1\"}");
+        var other = new Thread(() => service.Requst("{\"version\":\"0.0.3\"}"));
+        other.Start();
+        other.Join();
+
+        Assert.Contains("\"0.0.2\"", service.Process());
     }
 
     [Theory]

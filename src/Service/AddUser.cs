@@ -5,7 +5,7 @@ namespace Server.Service
 {
     public class AddUser : AbstractService
     {
-        AddUserReq _requst;
+        [ThreadStatic] static AddUserReq _requst;
 
         public override string Process()
         {
@@ -22,7 +22,7 @@ namespace Server.Service
 
         public override Req Requst(string json)
         {
-            // The parsed request is kept for Process.
+            // The parsed request is kept for Process, which runs next on this thread.
             return _requst = AJson.FromJson<AddUserReq>(json);
         }
     }

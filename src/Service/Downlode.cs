@@ -5,7 +5,7 @@ namespace Server.Service
 {
     public partial class Downlode : AbstractService
     {
-        string _requst;
+        [ThreadStatic] static string _requst;
 
         public override string Process()
         {
@@ -71,7 +71,7 @@ namespace Server.Service
 
         public override Req Requst(string json)
         {
-            // The raw JSON is kept because Process parses it again.
+            // The raw JSON is kept for Process, which runs next on this thread and parses it again.
             return AJson.FromJson<DownlodeReq>(_requst = json);
         }
     }
