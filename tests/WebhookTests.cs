@@ -72,4 +72,15 @@ public class WebhookTests
 
         Assert.Equal(new[] { $"1|null|True|{since}" }, server.Query("SELECT * FROM Item"));
     }
+
+    [Fact]
+    public void WebhookOfASheetWithNoTableLeavesTheServerRunning()
+    {
+        Workbook("Notes", new[] { "id", "text" }, new[] { "2", "1" }, new object[] { 1, "note" });
+
+        Webhook();
+
+        Assert.False(GItWebhook.isUpdate);
+        Assert.Equal(ServerFixture.Ok, server.Post("{\"cmd\":\"Test\",\"enc\":\"S\"}"));
+    }
 }

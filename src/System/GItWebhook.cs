@@ -17,7 +17,15 @@ namespace Server.System
                 isUpdate = true;
                 thread = new Thread(()=> 
                 {
-                    new XlsxToJson().Init();
+                    try
+                    {
+                        new XlsxToJson().Init();
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed update is written out, and the server goes on.
+                        Console.WriteLine(ex.ToString());
+                    }
                     isUpdate = false;
                 });
                 thread.Start();
