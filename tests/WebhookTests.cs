@@ -66,11 +66,12 @@ public class WebhookTests
         var since = new DateTime(2026, 1, 2, 3, 4, 5);
         server.Execute("DROP TABLE IF EXISTS Item; CREATE TABLE Item (id INT AUTO_INCREMENT PRIMARY KEY, count INT, sold BOOLEAN, since DATETIME);");
         Workbook("Item", new[] { "id", "count", "sold", "since" }, new[] { "2", "2", "4", "5" },
-            new object[] { 1, null, true, since });
+            new object[] { 1, null, true, since },
+            new object[] { 2, null, null, null });
 
         Webhook();
 
-        Assert.Equal(new[] { $"1|null|True|{since}" }, server.Query("SELECT * FROM Item"));
+        Assert.Equal(new[] { $"1|null|True|{since}", "2|null|null|null" }, server.Query("SELECT * FROM Item ORDER BY id"));
     }
 
     [Fact]
