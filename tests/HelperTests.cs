@@ -42,7 +42,7 @@ public class HelperTests
         var sql = new UserSQL();
 
         Assert.Equal("UPDATE UserSQL SET NickName='O''Neil', count=null WHERE Id='1';", sql.sqlUpdate(new[] { "NickName", "count" }, new object[] { "O'Neil", "" }, new[] { "Id" }, new object[] { 1 }));
-        Assert.Equal("SELECT NickName FROM UserSQL WHERE NickName='O''Neil' AND count=null;", sql.sqlSelect(new[] { "NickName" }, new[] { "NickName", "count" }, new object[] { "O'Neil", "" }));
-        Assert.Equal("DELETE FROM UserSQL WHERE NickName='O''Neil' AND count=null;", sql.sqlDelete(new[] { "NickName", "count" }, new object[] { "O'Neil", "" }));
+        Assert.Equal("SELECT NickName FROM UserSQL WHERE NickName='O''Neil' AND count IS NULL;", sql.sqlSelect(new[] { "NickName" }, new[] { "NickName", "count" }, new object[] { "O'Neil", "" }));
+        Assert.Equal("DELETE FROM UserSQL WHERE NickName='O''Neil' AND count IS NULL;", sql.sqlDelete(new[] { "NickName", "count" }, new object[] { "O'Neil", "" }));
     }
 }

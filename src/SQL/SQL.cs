@@ -44,7 +44,7 @@ namespace Server.SQL
 
             for (int i = 0; i < wnames.Length; i++)
             {
-                conditions += $"{wnames[i]}={(string.IsNullOrEmpty(wvalues[i].ToString()) ? "null" : $"'{wvalues[i].ToString().Replace("'", "''")}'")} AND ";
+                conditions += $"{wnames[i]}{(string.IsNullOrEmpty(wvalues[i].ToString()) ? " IS NULL" : $"='{wvalues[i].ToString().Replace("'", "''")}'")} AND ";
             }
             // The cut of 5 removes the trailing " AND ".
             conditions = conditions.Substring(0, conditions.Length - 5);
@@ -67,7 +67,7 @@ namespace Server.SQL
 
             for (int i = 0; i < wnames.Length; i++)
             {
-                conditions += $"{wnames[i]}={(string.IsNullOrEmpty(wvalues[i].ToString()) ? "null" : $"'{wvalues[i].ToString().Replace("'", "''")}'")} AND ";
+                conditions += $"{wnames[i]}{(string.IsNullOrEmpty(wvalues[i].ToString()) ? " IS NULL" : $"='{wvalues[i].ToString().Replace("'", "''")}'")} AND ";
             }
             conditions = conditions.Substring(0, conditions.Length - 5);
             sql += conditions + ";";
@@ -84,7 +84,7 @@ namespace Server.SQL
 
             for (int i = 0; i < wnames.Length; i++)
             {
-                conditions += $"{wnames[i]}={(string.IsNullOrEmpty(wvalues[i].ToString()) ? "null" : $"'{wvalues[i].ToString().Replace("'", "''")}'")} AND ";
+                conditions += $"{wnames[i]}{(string.IsNullOrEmpty(wvalues[i].ToString()) ? " IS NULL" : $"='{wvalues[i].ToString().Replace("'", "''")}'")} AND ";
             }
             conditions = conditions.Substring(0, conditions.Length - 5);
             sql += conditions + ";";
