@@ -8,7 +8,7 @@ namespace Server.Git
         {
             // This runs "node index.js" through cmd in the repository directory and returns its
             // stdout.
-            var process = new Process { StartInfo = new ProcessStartInfo("cmd") 
+            using var process = new Process { StartInfo = new ProcessStartInfo("cmd") 
             { 
                 CreateNoWindow = true, 
                 UseShellExecute = false, 
@@ -23,6 +23,7 @@ namespace Server.Git
             process.StandardInput.Close();  
             // This blocks until the process closes its output.
             var output = process.StandardOutput.ReadToEnd(); 
+            process.WaitForExit();
 
             return output;
         }
