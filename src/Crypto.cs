@@ -148,8 +148,7 @@ public class Crypto
     /// </summary>
     public string DecryptSchema(string textToDecrypt)
     {
-        string s = new string(textToDecrypt.Select(Swap).ToArray());
-        char[] charArray = s.ToCharArray();
+        char[] charArray = textToDecrypt.Select(Swap).ToArray();
 
         Array.Reverse(charArray);
 
@@ -161,9 +160,7 @@ public class Crypto
 
         Array.Reverse(charArray);
 
-        string s = new string(charArray);
-
-        s = new string(s.Select(Swap).ToArray());
+        string s = new string(charArray.Select(Swap).ToArray());
 
         return s;
     }
