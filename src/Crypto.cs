@@ -92,11 +92,7 @@ public class Crypto
         // missing.
         deflateStream.Close();
 
-        var compressedBytes = memStreamOut.ToArray();
-        var encryptResult = Convert.ToBase64String(compressedBytes);
-        encryptResult = this.EncryptSchema(encryptResult);
-
-        return encryptResult;
+        return this.EncryptSchema(Convert.ToBase64String(memStreamOut.ToArray()));
     }
     /// <summary>
     /// Any failure returns an empty string, so a plain payload is left to the caller.
@@ -105,17 +101,13 @@ public class Crypto
     {
         try
         {
-            string tmp = this.DecryptSchema(cipherText);
-            byte[] bytes = Convert.FromBase64String(tmp);
+            byte[] bytes = Convert.FromBase64String(this.DecryptSchema(cipherText));
             using var memStreamIn = new MemoryStream(bytes);
             using var memStreamOut = new MemoryStream();
             using var deflateStream = new DeflateStream(memStreamIn, CompressionMode.Decompress, false);
             deflateStream.CopyTo(memStreamOut);
 
-            byte[] bytesReadable = memStreamOut.ToArray();
-            string result = Encoding.UTF8.GetString(bytesReadable);
-
-            return result;
+            return Encoding.UTF8.GetString(memStreamOut.ToArray());
         }
         catch
         {
@@ -124,13 +116,13 @@ public class Crypto
     }
     /// <summary>
     /// Commas become underscores first, then a "z" is inserted before each regex match, for example
-    /// "1000a" becomes "z1000a".
+    /// "12000a" becomes "z12000a".
     /// </summary>
     public static string RegularExpressionEncryption(string text)
     {
         text = text.Replace(",", "_");
 
-        return regex.Replace(text, math => "z" + math.Value);
+        return regex.Replace(text, match => "z" + match.Value);
     }
     /// <summary>
     /// Underscores become commas, then the "z" before each match is taken out, for example
@@ -140,7 +132,7 @@ public class Crypto
     {
         text = text.Replace("_", ",");
 
-        return decryptionRegex.Replace(text, math => math.Value.Replace("z", ""));
+        return decryptionRegex.Replace(text, match => match.Value.Replace("z", ""));
     }
     /// <summary>
     /// This is the inverse of EncryptSchema, so it swaps the digits and letters back and only then
@@ -160,9 +152,7 @@ public class Crypto
 
         Array.Reverse(charArray);
 
-        string s = new string(charArray.Select(Swap).ToArray());
-
-        return s;
+        return new string(charArray.Select(Swap).ToArray());
     }
     /// <summary>
     /// W, d, G and u trade places with 1, 2, 3 and 4, so a digit already in the Base64 text comes
