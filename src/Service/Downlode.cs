@@ -3,13 +3,13 @@ using Server.System;
 
 namespace Server.Service
 {
-    public partial class Downlode : AbstractService
+    public class Downlode : AbstractService
     {
         [ThreadStatic] static string _requst;
 
         public override string Process()
         {
-            var req = AJson.FromJson<DownlodeReq>((string)_requst);
+            var req = AJson.FromJson<DownlodeReq>(_requst);
             var resp = new DownlodeResp();
 
             switch (req.version)

@@ -3,7 +3,7 @@ using System.Text.Json;
 
 namespace Server.System
 {
-    public partial class ProtocolProcessor
+    public class ProtocolProcessor
     {
         public static string cryptoData;
         public static string version;
@@ -14,7 +14,7 @@ namespace Server.System
         /// </summary>
         public static void addProtocol(AbstractService abstractService)
         {
-            services.Add((Protocol)abstractService.ProtocolValue(), abstractService);
+            services.Add(abstractService.ProtocolValue(), abstractService);
         }
         /// <summary>
         /// This scans the calling assembly, so it has to be called from the assembly that defines
@@ -82,7 +82,7 @@ namespace Server.System
                             s = buffer;
 
                         context.Response.StatusCode = 200;
-                        var jsonRequest = service.Requst(s);
+                        service.Requst(s);
                         var jsonProcess = service.Process();
 
                         // The response is encoded with the same mode the request declared.
