@@ -81,7 +81,7 @@ namespace Server.System
                         if (string.IsNullOrEmpty(s) || s == "success")
                             s = buffer;
 
-                        context.Response.StatusCode = 200;
+                        context.Response.StatusCode = StatusCodes.Status200OK;
                         service.Requst(s);
                         var jsonProcess = service.Process();
 

@@ -4,7 +4,7 @@ namespace Server.System
 {
     public abstract class Resp
     {
-        public int status = 200;
+        public int status = (int)Error.success;
         /// <summary>
         /// Serializing by the runtime type includes the subclass fields in the output.
         /// </summary>
