@@ -20,7 +20,7 @@ namespace Server.Git
         /// <summary>
         /// This maps a row index starting at 0 to a dictionary from column name to typed value.
         /// </summary>
-        public Dictionary<long, Dictionary<string, dynamic>> dicViewer
+        public Dictionary<long, Dictionary<string, dynamic>> rows
         {
             get; internal set;
         }
@@ -62,13 +62,13 @@ namespace Server.Git
                         sheet.type.Add(s.Cells[2, j].Text);
                     }
 
-                    sheet.dicViewer = new Dictionary<long, Dictionary<string, dynamic>>();
+                    sheet.rows = new Dictionary<long, Dictionary<string, dynamic>>();
 
-                    int Index = 0;
+                    int index = 0;
                     // Row 1 holds names and row 2 holds type codes, and data starts on row 5.
                     for (int k = 5; k <= s.Dimension.Rows; k++)
                     {
-                        sheet.dicViewer.Add(Index, new Dictionary<string, dynamic>());
+                        sheet.rows.Add(index, new Dictionary<string, dynamic>());
                         for (int j = 1; j <= s.Dimension.Columns; j++)
                         {
                             if (s.Cells[k, j].Value == null)
@@ -79,19 +79,19 @@ namespace Server.Git
                             }
                             switch (sheet.type[j - 1])
                             {
-                                case "1": sheet.dicViewer[Index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<string>()); break;
-                                case "2": sheet.dicViewer[Index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<int>()); break;
-                                case "3": sheet.dicViewer[Index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<double>()); break;
-                                case "4": sheet.dicViewer[Index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<bool>()); break;
-                                case "5": sheet.dicViewer[Index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<DateTime>()); break;
-                                case "6": sheet.dicViewer[Index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<StringBuilder>()); break;
+                                case "1": sheet.rows[index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<string>()); break;
+                                case "2": sheet.rows[index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<int>()); break;
+                                case "3": sheet.rows[index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<double>()); break;
+                                case "4": sheet.rows[index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<bool>()); break;
+                                case "5": sheet.rows[index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<DateTime>()); break;
+                                case "6": sheet.rows[index].Add(sheet.variable[j - 1], s.Cells[k, j].GetValue<StringBuilder>()); break;
                                 // Columns with an unknown type code are dropped.
                                 default:
                                     break;
                             }
                         }
 
-                        Index++;
+                        index++;
                     }
                     sheets.Add(sheet);
                 }
