@@ -98,8 +98,7 @@ namespace Server.SQL
             if (data.Length == 0) return data;
 
             // Doubling single quotes keeps a value inside its quoted SQL literal.
-            var p = data.Replace("'", "''");
-            return p;
+            return data.Replace("'", "''");
         }
     }
 }
