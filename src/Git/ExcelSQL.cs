@@ -62,18 +62,13 @@ namespace Server.Git
                             }
                             comm.Parameters.AddWithValue("@key", sheets[index].rows[row][sheets[index].variable[0]]);
 
-                            // If no row matched the key, it is inserted instead, with its key.
+                            // If no row matched the key, it is inserted instead, with its key, on the
+                            // same command and parameters.
                             if (comm.ExecuteNonQuery() == 0)
                             {
                                 query = $"INSERT INTO {sheets[index].name} ({sheets[index].variable[0]}, {n}) VALUES (@key, {v});";
 
-                                comm = new MySqlCommand(query, connection);
-                                comm.Parameters.AddWithValue("@key", sheets[index].rows[row][sheets[index].variable[0]]);
-                                for (int i = 0; i < values.Count; i++)
-                                {
-                                    object value = values[i];
-                                    comm.Parameters.AddWithValue($"@v{i}", string.IsNullOrEmpty(value?.ToString()) ? DBNull.Value : value);
-                                }
+                                comm.CommandText = query;
                                 comm.ExecuteNonQuery();
                             }
                             comm.Dispose();
